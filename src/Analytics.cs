@@ -33,6 +33,14 @@ public sealed class Analytics : Essential<Analytics>
 
     void SetCohort()
     {
+        // A new player gets a random cohort other than None, kept for later starts.
+        int saved = PlayerPrefs.GetInt("Cohort", (int) Config.Cohort.None);
+        if (saved == (int) Config.Cohort.None)
+        {
+            saved = UnityEngine.Random.Range(1, Enum.GetValues(typeof(Config.Cohort)).Length);
+            PlayerPrefs.SetInt("Cohort", saved);
+        }
+        cohort = (Config.Cohort) saved;
     }
 
     public static void ForceCohort(string forcedCohort)

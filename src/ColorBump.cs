@@ -1,0 +1,5 @@
+/// <summary>
+/// Pooled mark of a colour switch on the helix.
+/// </summary>
+public sealed class ColorBump : Recyclable<ColorBump> {
+}

@@ -1,0 +1,7 @@
+public enum Vibration {
+    Light,
+    Medium,
+    Heavy,
+    Success,
+    Failure
+}
