@@ -59,13 +59,14 @@ public class PlayTests : InScene {
         Assert.NotEmpty(Scene.Pooled<Hit>("alive"));
 
         float z = Scene.FrontWall().transform.position.z;
-        Assert.Contains("Vibrate Success", Scene.Meet(0));
+        Assert.Contains("Vibrate Success", Scene.Meet(10));
         Assert.Contains(ObjectHider.i.myPerfectStars, star => star.enabled && star.transform.position.z == z);
 
         printed = Scene.Meet(180);
         z = Ball.GetZ();
         Assert.Contains("AudioSource.PlayOneShot WrongHit", printed);
         Assert.Contains("Vibrate Failure", printed);
+        Assert.NotEqual(0, GameCamera.i.GetCamera().rect.x);
         Assert.False(Neuron.GetCurrentRun().success);
         Scene.Run("wait 0.2");
         Assert.Equal(z, Ball.GetZ());

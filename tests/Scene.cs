@@ -95,7 +95,8 @@ public static class Scene {
     }
 
     /// <summary>
-    /// Meets every wall of the level at the offset, until the ball stops.
+    /// Meets every wall of the level at the offset, until the ball stops or is well past the finish
+    /// line.
     /// </summary>
     public static string PlayLevel(float offset) {
         string printed = "";
@@ -104,7 +105,7 @@ public static class Scene {
         do {
             z = Ball.GetZ();
             printed += FrontWall() != null ? Meet(offset) : Run("wait 0.1");
-        } while (Ball.GetZ() != z);
+        } while (Ball.GetZ() != z && z < FinishLine.GetDistance() + 10);
 
         return printed;
     }

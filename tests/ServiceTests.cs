@@ -63,7 +63,8 @@ public class ServiceTests : InScene {
     }
 
     /// <summary>
-    /// Three starts of the example in one folder: offline, then online twice.
+    /// Three starts of the example in one folder: offline, turning sound off, then online twice;
+    /// each plays a level without swiping until the ball stops.
     /// </summary>
     [Fact]
     public void ANewStartKeepsWhatWasSaved() {
@@ -71,13 +72,13 @@ public class ServiceTests : InScene {
         string[] printed = new string[3];
 
         for (int start = 0; start < 3; start++) {
-            ProcessStartInfo info = new ProcessStartInfo("dotnet", typeof(Host).Assembly.Location + (start == 0 ? " --offline" : "")) {
+            ProcessStartInfo info = new ProcessStartInfo("dotnet", typeof(Host).Assembly.Location + " --seed 1" + (start == 0 ? " --offline" : "")) {
                 WorkingDirectory = folder,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true
             };
             Process example = Process.Start(info);
-            example.StandardInput.Write("wait 2\npress 0.5\nwait 0.1\nrelease\n");
+            example.StandardInput.Write((start == 0 ? "click SoundSettingBtn\n" : "") + "wait 2\npress 0.5\nwait 0.1\nrelease\nwait 15\n");
             example.StandardInput.Close();
             printed[start] = example.StandardOutput.ReadToEnd();
             example.WaitForExit();
@@ -91,5 +92,7 @@ public class ServiceTests : InScene {
         Assert.NotEmpty(cohort);
         Assert.Contains(cohort, printed[1]);
         Assert.Contains(cohort, printed[2]);
+        Assert.Contains("Vibrate Failure", printed[2]);
+        Assert.DoesNotContain("PlayOneShot", string.Concat(printed));
     }
 }
