@@ -22,7 +22,8 @@ public class AndroidAppRater : MonoBehaviour
         }
         else
         {
-            Destroy(this);
+            Destroy(this.gameObject);
+            return;
         }
         DontDestroyOnLoad(this.gameObject);
 
