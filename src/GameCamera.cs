@@ -17,7 +17,7 @@ public sealed class GameCamera : Singleton<GameCamera> {
         base.Awake();
         thisCamera = GetComponent<Camera>();
         transitionCover = transform.GetChild(0).GetComponent<SpriteRenderer>();
-        transform.eulerAngles = new Vector3(20, 0, 0);
+        transform.eulerAngles = new Vector3(Parameters.CAMERA_ANGLE, 0, 0);
         RenderSettings.skybox = sky;
     }
 
@@ -80,7 +80,7 @@ public sealed class GameCamera : Singleton<GameCamera> {
         // OnRefresh restarts it; 0.5 to 1 moves back; after 1 the offset is zero.
         if (transiting) {
             if (transitionTimer < 0.5f) {
-                transitionTimer += Time.deltaTime * 1;
+                transitionTimer += Time.deltaTime * Parameters.END_GAME_TRANSITION_SPEED;
 
                 if (transitionTimer >= 0.5f) {
                     transitionTimer = 0.5f;
@@ -97,7 +97,7 @@ public sealed class GameCamera : Singleton<GameCamera> {
                 }
             }
             else {
-                transitionTimer += Time.deltaTime * 1;
+                transitionTimer += Time.deltaTime * Parameters.END_GAME_TRANSITION_SPEED;
 
                 if (transitionTimer > 1) {
                     transiting = false;
@@ -116,13 +116,13 @@ public sealed class GameCamera : Singleton<GameCamera> {
 
         // After a success the camera anchors at the finish line instead of the ball.
         if (dontFollow) {
-            z = FinishLine.GetDistance() + transitionOffset * 2 + -2.95f;
+            z = FinishLine.GetDistance() + transitionOffset * Parameters.END_GAME_TRANSITION_OFFSET + Parameters.CAMERA_OFFSET;
         }
         else {
-            z = Ball.GetZ() + transitionOffset * 2 + -2.95f;
+            z = Ball.GetZ() + transitionOffset * Parameters.END_GAME_TRANSITION_OFFSET + Parameters.CAMERA_OFFSET;
         }
 
-        transform.position = new Vector3(0, 2.2f, z);
+        transform.position = new Vector3(0, Parameters.CAMERA_HEIGHT, z);
         Color c = transitionCover.color;
         // Offset 0.5 gives alpha 1, fully covering the level change.
         c.a = 2 * Mathf.Abs(transitionOffset);
@@ -134,7 +134,7 @@ public sealed class GameCamera : Singleton<GameCamera> {
         transiting = true;
         // Resumes the transition at its second half.
         transitionTimer = 0.5f;
-        z = Ball.GetZ() + -2.95f;
+        z = Ball.GetZ() + Parameters.CAMERA_OFFSET;
         dontFollow = false;
     }
 

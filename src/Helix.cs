@@ -47,14 +47,14 @@ public sealed class Helix : Singleton<Helix> {
             // Delta is in screen widths: a full-width swipe turns the helix 360 * 1.7 = 612
             // degrees.
             lastDeltaAngle = lastTouchX - currentX;
-            angle += lastDeltaAngle * 360 * 1.7f;
+            angle += lastDeltaAngle * 360 * Parameters.SWIPE_SENSITIVITY;
             lastTouchX = currentX;
         }
         else if (lastDeltaAngle != 0) {
             // After release the spin coasts, losing 5 * deltaTime of its speed each frame, about
             // 8% per frame at 60 fps.
             lastDeltaAngle -= lastDeltaAngle * 5 * Time.deltaTime;
-            angle += lastDeltaAngle * 360 * 1.7f;
+            angle += lastDeltaAngle * 360 * Parameters.SWIPE_SENSITIVITY;
         }
 
         float currentZ = transform.eulerAngles.z;
@@ -101,8 +101,8 @@ public sealed class Helix : Singleton<Helix> {
         Ball.simulateWhileGenerating = true;
         float gap = Parameters.INTER_WALL_SPACE;
         // Starts one gap back so the first wall lands at z = 7.
-        z = 7 - gap;
-        float bound = FinishLine.GetDistance() - 4 - gap;
+        z = Parameters.WALL_START_DISTANCE - gap;
+        float bound = FinishLine.GetDistance() - Parameters.WALL_END_DISTANCE_TO_FINISH_LINE - gap;
         Color[] colorBag = Level.SampleTemplate(Parameters.COLOR_COUNT);
         Color prevColor = colorBag[Random.Range(0, colorBag.Length)];
         Neuron.ColorChanged(prevColor);
@@ -241,8 +241,8 @@ public sealed class Helix : Singleton<Helix> {
         }
 
         if (collision == Wall.CollisionType.WrongColor) {
-            GameCamera.Shake(0.01f, 40, 0.02f);
-            Device.Vibrate(Vibration.Failure, true);
+            GameCamera.Shake(Parameters.LOSE_CAMERA_SHAKE_AMPLITUDE, Parameters.LOSE_CAMERA_SHAKE_FREQUENCY, Parameters.LOSE_CAMERA_SHAKE_FADE_SPEED);
+            Device.Vibrate(Parameters.VIBRATION_WHEN_LOSE, true);
             return true;
         }
 
