@@ -141,7 +141,7 @@ public sealed class Helix : Singleton<Helix> {
                     colors = new Color[count];
 
                     for (int i = 0; i < count; i++) {
-                        colors[i] = Utility.HexToColor("ffffff");
+                        colors[i] = Utility.HexToColor(Parameters.WHITE_COLOR);
                     }
 
                     ++lastSpinner;

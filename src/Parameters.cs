@@ -200,7 +200,7 @@ public static class Parameters {
     public const float PERFECT_HEIGHT = 0.725f;
 
     // Vibrations //
-    public const string BLACK_COLOR = "ffffff";
+    public const string WHITE_COLOR = "ffffff";
     public const Vibration VIBRATION_WHEN_LOSE                  = Vibration.Failure;
     public const Vibration VIBRATION_WHEN_WALL_BREAK            = Vibration.Heavy;
     public const Vibration VIBRATION_WHEN_PERFECT               = Vibration.Success;
