@@ -183,7 +183,7 @@ public sealed class Helix : Singleton<Helix> {
                     // Capped by quarter-gaps left before the bound, e.g. gap 2 with 1.5 left
                     // allows 3; the loop starts at 1, so streakCount - 1 extra walls follow.
                     int streakCount = Mathf.Min(Parameters.WALL_STREAK_COUNT, Mathf.FloorToInt((bound - z) * 4 / gap));
-                    float intervalAngle = Parameters.WALL_STREAK_INTERVAL;
+                    float interval = Parameters.WALL_STREAK_INTERVAL;
                     float streakAngle;
 
                     if (Random.value < 0.5f) {
@@ -194,8 +194,7 @@ public sealed class Helix : Singleton<Helix> {
                     }
 
                     for (int i = 1; i < streakCount; i++) {
-                        // Despite its name, intervalAngle is added to z as spacing.
-                        z += intervalAngle;
+                        z += interval;
                         wall = SpawnWall(z);
                         float deltaAlpha = wallAlpha - wall.Populate(colors, prevColor, false, true);
                         // Each chained wall keeps the first wall's Populate offset and turns i
