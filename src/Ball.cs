@@ -52,8 +52,8 @@ public sealed class Ball : Singleton<Ball> {
     }
 
     protected override void OnWallBroken() {
-        Recyclable<Hit>.Get().transform.position = transform.position;
-        PointsDisplay points = Recyclable<PointsDisplay>.Get();
+        Hit.Get().transform.position = transform.position;
+        PointsDisplay points = PointsDisplay.Get();
         points.SetText("+1");
         points.transform.position = transform.position;
         GameCamera.Shake(Parameters.BREAK_CAMERA_SHAKE_AMPLITUDE, Parameters.BREAK_CAMERA_SHAKE_FREQUENCY, Parameters.BREAK_CAMERA_SHAKE_FADE_SPEED);

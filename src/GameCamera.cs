@@ -37,7 +37,7 @@ public sealed class GameCamera : Singleton<GameCamera> {
     }
 
     public static void Shake(float amplitude, float frequency, float fadeSpeed) {
-        Singleton<GameCamera>.i.ShakeCamera(amplitude, frequency, fadeSpeed);
+        i.ShakeCamera(amplitude, frequency, fadeSpeed);
     }
 
     /// <summary>
@@ -146,8 +146,8 @@ public sealed class GameCamera : Singleton<GameCamera> {
     }
 
     public static void InitiateRefresh() {
-        Singleton<GameCamera>.i.transiting = true;
-        Singleton<GameCamera>.i.transitionTimer = 0;
+        i.transiting = true;
+        i.transitionTimer = 0;
     }
 
     private void TryShowInterstitial() {

@@ -212,7 +212,7 @@ public sealed class Helix : Singleton<Helix> {
     }
 
     private Wall SpawnWall(float z) {
-        Wall wall = Recyclable<Wall>.Get();
+        Wall wall = Wall.Get();
         wall.SetZ(z);
         wall.transform.SetParent(transform);
         ObjectHider.i.myWalles.Add(wall);

@@ -47,7 +47,7 @@ public sealed class Juice : Singleton<Juice> {
     /// </summary>
     [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
     private static void Setup() {
-        if (Singleton<Juice>.i != null) {
+        if (i != null) {
             return;
         }
 

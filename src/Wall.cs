@@ -35,7 +35,7 @@ public sealed class Wall : Recyclable<Wall> {
         colorSwitch = colors == null;
 
         if (colorSwitch) {
-            bump = Recyclable<ColorBump>.Get();
+            bump = ColorBump.Get();
             bump.transform.position = transform.position;
             ObjectHider.i.myColorBump.Add(bump);
             return alpha;
@@ -106,7 +106,7 @@ public sealed class Wall : Recyclable<Wall> {
         }
 
         if (Mathf.Abs(Mathf.DeltaAngle(angle, perfectAngle)) <= Parameters.PERFECT_TOLERANCE) {
-            star = Recyclable<PerfectStar>.Get();
+            star = PerfectStar.Get();
             star.transform.position = transform.position;
             ObjectHider.i.myPerfectStars.Add(star);
             GameCamera.Shake(Parameters.PERFECT_CAMERA_SHAKE_AMPLITUDE, Parameters.PERFECT_CAMERA_SHAKE_FREQUENCY, Parameters.PERFECT_CAMERA_SHAKE_FADE_SPEED);

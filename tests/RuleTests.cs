@@ -99,7 +99,7 @@ public class RuleTests : InScene {
     [Fact]
     public void ASwitchGivesTheBallItsColourAndTheSkyFollows() {
         Color switched = Parameters.COLOR_TEMPLATES.Select(Utility.HexToColor).First(color => color != Ball.GetColor());
-        Wall wall = Recyclable<Wall>.Get();
+        Wall wall = Wall.Get();
         wall.SetZ(1000);
         wall.Populate(null, switched, false, false);
         Assert.Equal(Wall.CollisionType.None, wall.Collides(999));
@@ -112,7 +112,7 @@ public class RuleTests : InScene {
 
     [Fact]
     public void ASpinnerLetsTheBallThroughItsHolesOnly() {
-        Wall wall = Recyclable<Wall>.Get();
+        Wall wall = Wall.Get();
         wall.SetZ(1000);
         wall.Populate(new[] { Color.white, Color.white }, Ball.GetColor(), true, false);
         // Two blades: 0 to 90 and 180 to 270 degrees of the wall; the ball meets minus its angle.
@@ -125,16 +125,16 @@ public class RuleTests : InScene {
 
     [Fact]
     public void KillIsOnceALife() {
-        ColorBump bump = Recyclable<ColorBump>.Get();
+        ColorBump bump = ColorBump.Get();
         bump.Kill();
         bump.Kill();
         List<ColorBump> taken = new List<ColorBump>();
 
         do {
-            taken.Add(Recyclable<ColorBump>.Get());
+            taken.Add(ColorBump.Get());
         } while (taken.Last() != bump);
 
-        taken.Add(Recyclable<ColorBump>.Get());
+        taken.Add(ColorBump.Get());
         Assert.NotSame(bump, taken.Last());
         taken.ForEach(item => item.Kill());
     }
