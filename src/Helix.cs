@@ -232,7 +232,7 @@ public sealed class Helix : Singleton<Helix> {
 
         switch (collision) {
             case Wall.CollisionType.WrongColor: AudioManager.Instanse.PlayAudio(SoundType.WrongHit); break;
-            case Wall.CollisionType.Hole:; break;
+            case Wall.CollisionType.Hole: break;
         }
 
         if (collision == Wall.CollisionType.None) {

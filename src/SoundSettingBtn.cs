@@ -16,7 +16,7 @@ public class SoundSettingBtn : SingletonButton<SoundSettingBtn>
 
         // Defaults to 1, so sound starts on; any stored value except 1 means off.
         int isSoundOn = PlayerPrefs.GetInt("HasSoundOn", 1);
-        AudioSettings.HasSoundOn = isSoundOn == 1 ? true : false;
+        AudioSettings.HasSoundOn = isSoundOn == 1;
         SyncUI();
     }
 
